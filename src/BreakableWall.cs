@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class BreakableWall : MonoBehaviour {
+
+	public int Health;
+	int maxHealth;
+	public ScoreKeeper score;
+
+	public GameObject BreakPoints;
+	public Transform explosion;
+
+	void Start () 
+	{
+		GameObject mysScore = GameObject.FindWithTag("SCORE");
+		if(mysScore!=null)
+			score = mysScore.GetComponent<ScoreKeeper>();
+		if(mysScore==null)
+			Debug.Log("Cannot find 'Player' script");
+
+		// Keeps the starting Health as the reference for the damage tint.
+		maxHealth = Health;
+
+	}
+	
+	void Update () {
+
+		if(Health <= 0)
+		{
+
+			// Breaking the wall adds 1000 on top of the 200 for each hit.
+			score.ScorePoints+=1000;
+			score.scoreChanged = true;
+
+			// The scale is set on the referenced explosion before it is cloned, so the clone
+			// matches the wall.
+			explosion.transform.localScale = transform.localScale;
+			Instantiate(explosion,transform.position,transform.rotation);
+
+			Destroy(gameObject);
+
+
+		}
+
+		float colordat = maxHealth - Health;
+		// After 3 hits, colordat is 3 and the colour is (1.1, 0.8, 0.8). Green and blue reach 0
+		// after 15 hits.
+		gameObject.renderer.material.color = new Color(1+colordat/30, 1-colordat/15, 1-colordat/15);
+	
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.tag == "Bullet")
+		{
+			Health -= 1;
+
+			score.ScorePoints+=200;
+			score.scoreChanged = true;
+		}
+	}
+
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class Rotating : MonoBehaviour {
+
+	float centralTimer = 0;
+	public float torqueValue;
+	public ScoreKeeper score;
+
+
+	void Start () {
+		
+		
+		GameObject mysScore = GameObject.FindWithTag("SCORE");
+		if(mysScore!=null)
+			score = mysScore.GetComponent<ScoreKeeper>();
+		if(mysScore==null)
+			Debug.Log("Cannot find 'Player' script");
+
+	}
+	
+	void Update () {
+	
+		if(!score.paused)
+		{
+
+			centralTimer=Time.deltaTime * 50;
+
+			// The speed scales with frame time: at deltaTime 0.02 the spin is -torqueValue radians
+			// per second.
+			rigidbody.angularVelocity = new Vector3(0, 0, -centralTimer*torqueValue);
+
+		}
+		else
+		{
+			// Pausing stops the spin outright.
+			rigidbody.angularVelocity = new Vector3(0, 0, 0);
+		}
+
+	}
+}

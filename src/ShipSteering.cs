@@ -1,0 +1,198 @@
+using UnityEngine;
+
+public class ShipSteering : MonoBehaviour
+{
+
+	float centralTimer;
+	public float steerSpeed;
+	public GameObject mCamera;
+	public CharacterMovement mCharacter;
+	public GameObject mObject;
+	float rotX, rotY, rotZ;
+	public ScoreKeeper score;
+
+	void Start ()
+	{
+		GameObject mysScore = GameObject.FindWithTag("SCORE");
+		if(mysScore!=null)
+			score = mysScore.GetComponent<ScoreKeeper>();
+		if(mysScore==null)
+			Debug.Log("Cannot find 'Player' script");
+	}
+
+	void Update ()
+	{		
+	}
+
+	/// <summary>
+	/// Time.deltaTime returns the fixed step inside FixedUpdate, so centralTimer is 1 at a 0.02 s
+	/// step.
+	/// </summary>
+	void FixedUpdate()
+	{
+
+		if(!score.paused)
+		{
+			// Both factors scale with the step. With steerSpeed 100 and a 0.02 s step, playerSpeed
+			// is 2 and rotX moves 1 degree per step.
+			float playerSpeed = steerSpeed * Time.deltaTime;
+			centralTimer = Time.deltaTime * 50;
+
+			// Steering only works while alive, outside the outro and with dashTime at 0. Otherwise
+			// all three angles ease back toward 0.
+			if(!mCharacter.dead && !mCharacter.outro && mCharacter.dashTime ==0)
+			{
+				if(Input.GetAxis("Mouse Y") > 0.01f)
+				{
+					if(rotX>-5)
+					{
+						rotX-= playerSpeed/2 * centralTimer;
+					}
+					else
+					{
+						rotX = -5;
+					}
+				}
+				else if(Input.GetAxis("Mouse Y") < -0.01f)
+				{
+					if(rotX<5)
+					{
+						rotX += playerSpeed/2 * centralTimer;
+					}
+					else
+					{
+						rotX = 15;
+					}
+				}
+				else if(rotX>5.00001f || rotX<4.99999f)
+				{
+					// The multiplier is 0.9 × centralTimer, so at centralTimer 1 the pitch shrinks
+					// 10% per step.
+					rotX *=0.9f * centralTimer;		
+				}
+				else
+				{
+					rotX = 5;
+				}
+				
+				if(Input.GetAxis("Mouse X") > 0.01f)
+				{
+					if(rotY<5 )
+					{
+						rotY += playerSpeed/4 * centralTimer;
+					}
+					else
+					{
+						rotY = 5;
+					}
+					
+					// Turning right first unwinds any positive bank at half speed, then banks
+					// toward -30 at quarter speed.
+					if(rotZ>0)
+					{
+						rotZ -= playerSpeed/2 * centralTimer;
+					}
+					
+					if(rotZ>-30 )
+					{
+						rotZ-= playerSpeed/4 * centralTimer;
+					}
+					else
+					{
+						rotZ = -30;
+					}
+				}
+				else if(Input.GetAxis("Mouse X") < -0.01f)
+				{	
+					if(rotZ<0 )
+					{
+						rotZ += playerSpeed/2 * centralTimer;
+					}
+					
+					if(rotZ<30)
+					{
+						rotZ += playerSpeed/4 * centralTimer;
+					}
+					else
+					{
+						rotZ = 30;
+					}
+					
+					if(rotY>-2 )
+					{
+						rotY -= playerSpeed/4 * centralTimer;
+					}
+					else
+					{
+						rotY = -5;
+					}
+				}
+				else 
+				{		
+					if(rotY>0.00001f || rotY<-0.00001f )
+					{
+						rotY *= 0.96f * centralTimer;		
+					}
+					else
+					{
+						rotY = 0;
+					}
+					
+					if(rotZ == 360)
+					{
+						rotZ = 0;
+					}
+					
+					if(rotZ>0.00001f || rotZ<-0.00001f )
+					{
+						rotZ*= 0.95f * centralTimer;		
+					}
+					else
+					{
+						rotZ = 0;
+					}
+				}
+
+				// Local angles tilt mObject relative to its parent.
+				mObject.transform.localEulerAngles = new Vector3(rotX,rotY,rotZ);
+			}
+			else
+			{
+				if(rotX>0.00001f || rotX<-0.00001f )
+				{
+					rotX *=0.9f * centralTimer;		
+				}
+				else
+				{
+					rotX = 0;
+				}
+				
+				if(rotY>0.00001f || rotY<-0.00001f )
+				{
+					rotY *= 0.96f * centralTimer;		
+				}
+				else
+				{
+					rotY = 0;
+				}
+				
+				if(rotZ == 360)
+				{
+					rotZ = 0;
+				}
+				
+				if(rotZ>0.00001f || rotZ<-0.00001f )
+				{
+					rotZ*= 0.95f * centralTimer;		
+				}
+				else
+				{
+					rotZ = 0;
+				}
+				
+				mObject.transform.localEulerAngles = new Vector3(rotX,rotY,rotZ);
+			}
+		}
+	}
+
+}
