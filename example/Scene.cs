@@ -164,7 +164,9 @@ public class Scene
 		s.player.starThree = Hidden("StarThree");
 
 		// Prefabs.
+		// Each effect carries a tag of its own, so that it can be found.
 		s.explosion = Hidden("Explosion");
+		s.explosion.tag = "Explosion";
 		s.explosion.AddComponent<ExplosionRemove>();
 		RandomSoundExplosion bang = s.explosion.AddComponent<RandomSoundExplosion>();
 		bang.sound01 = s.explosion.AddComponent<AudioSource>();
@@ -175,8 +177,10 @@ public class Scene
 		s.damageExplosion.SetActive(false);
 		s.damageExplosion.AddComponent<ExplosionRemove>().DamagingParticles = true;
 		s.deathExplosion = Hidden("DeathExplosion");
+		s.deathExplosion.tag = "DeathExplosion";
 		s.deathExplosion.AddComponent<ExplosionRemove>();
 		s.collect = Hidden("CollectionEffect");
+		s.collect.tag = "Collection";
 		s.collect.AddComponent<ExplosionRemove>().collection = true;
 		s.player.explosion = s.explosion;
 		s.player.DeathExplosion = s.deathExplosion;
