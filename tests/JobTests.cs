@@ -326,7 +326,7 @@ public class JobTests
 		Play(100);
 		Play(2, 0.3f, 0, "Fire2");
 		Play(10, 0, 0, "Fire2");
-		Assert.True(s.view.fieldOfView < 100);
+		Assert.InRange(s.view.fieldOfView, 90, 98);
 		Play(60);
 
 		s.leftWall.transform.position = s.view.transform.position + new Vector3(0, 1.3f, 0);
@@ -336,6 +336,16 @@ public class JobTests
 		Assert.True(s.feedback.isTop);
 		Play(3);
 		Assert.True(s.feedback.transform.localPosition.y < 0.3f);
+
+		s.hiDamage.transform.position = s.player.transform.position;
+		float shake = 0;
+		for (int i = 0; i < 10; i++)
+		{
+			Play(1);
+			Vector3 p = s.shake.transform.localPosition;
+			shake = System.Math.Max(shake, System.Math.Max(System.Math.Abs(p.x), System.Math.Max(System.Math.Abs(p.y), System.Math.Abs(p.z))));
+		}
+		Assert.InRange(shake, 0.1f, 0.5f);
 	}
 
 	[Fact]
