@@ -287,11 +287,11 @@ public class JobTests
 		Play(1, 0, 0, "Cancel");
 		Assert.True(s.score.paused);
 		Vector3 held = s.player.transform.position;
-		Quaternion spin = s.rotating.transform.rotation;
+		Vector3 spin = s.rotating.transform.eulerAngles;
 		Play(20, 0.5f);
 		Assert.Equal(held.z, s.player.transform.position.z);
 		Assert.Equal(30, s.look.rotationX);
-		Assert.Equal(spin.z, s.rotating.transform.rotation.z);
+		Assert.Equal(spin.z, s.rotating.transform.eulerAngles.z);
 		Play(1, 0, 0, "Cancel");
 		Assert.False(s.score.paused);
 		Play(1);

@@ -90,6 +90,9 @@ public class RuleTests
 		s.hiDamage.transform.position = Vector3.zero;
 		Play(1);
 		Assert.Equal(8.5f, s.player.health);
+		Spawn(s.damageExplosion, Vector3.zero);
+		Play(1);
+		Assert.Equal(7.5f, s.player.health);
 		s.player.health = 3;
 		Play(50);
 		Assert.Equal(3, s.player.health);

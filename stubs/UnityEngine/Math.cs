@@ -68,10 +68,10 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		float x;
+		float y;
+		float z;
+		float w;
 
 		Quaternion(float x, float y, float z, float w)
 		{
