@@ -28,13 +28,9 @@ public class Scene
 	public SpeedParticleShow dashParticles;
 	public SpeedParticleShow shootingParticles;
 	public Grinding grinding;
-	public CameraClip cameraClip;
 
 	public GameObject explosion;
 	public GameObject damageExplosion;
-	public GameObject deathExplosion;
-	public GameObject collect;
-	public GameObject playerShot;
 	public GameObject enemyShot;
 	public GameObject wallShot;
 	public GameObject rocket;
@@ -139,8 +135,8 @@ public class Scene
 		// the ship.
 		s.grinding = Box("Grinding", "Untagged", PlayerMask, Vector3.zero, new Vector3(4, 4, 1)).AddComponent<Grinding>();
 		s.grinding.mPlayer = s.player;
-		s.cameraClip = Box("CameraClip", "Untagged", PlayerMask, Vector3.zero, new Vector3(1, 1, 1)).AddComponent<CameraClip>();
-		s.cameraClip.mCamera = s.feedback;
+		CameraClip cameraClip = Box("CameraClip", "Untagged", PlayerMask, Vector3.zero, new Vector3(1, 1, 1)).AddComponent<CameraClip>();
+		cameraClip.mCamera = s.feedback;
 
 		// The HUD.
 		GameObject hud = Make("HUD", "Untagged", 0, null, Vector3.zero);
@@ -176,19 +172,19 @@ public class Scene
 		s.damageExplosion = Box("DamageExplosion", "Damager", 0, Vector3.zero, new Vector3(4, 4, 4));
 		s.damageExplosion.SetActive(false);
 		s.damageExplosion.AddComponent<ExplosionRemove>().DamagingParticles = true;
-		s.deathExplosion = Hidden("DeathExplosion");
-		s.deathExplosion.tag = "DeathExplosion";
-		s.deathExplosion.AddComponent<ExplosionRemove>();
-		s.collect = Hidden("CollectionEffect");
-		s.collect.tag = "Collection";
-		s.collect.AddComponent<ExplosionRemove>().collection = true;
+		GameObject deathExplosion = Hidden("DeathExplosion");
+		deathExplosion.tag = "DeathExplosion";
+		deathExplosion.AddComponent<ExplosionRemove>();
+		GameObject collect = Hidden("CollectionEffect");
+		collect.tag = "Collection";
+		collect.AddComponent<ExplosionRemove>().collection = true;
 		s.player.explosion = s.explosion;
-		s.player.DeathExplosion = s.deathExplosion;
-		s.player.collect = s.collect;
+		s.player.DeathExplosion = deathExplosion;
+		s.player.collect = collect;
 
-		s.playerShot = Shot(s, PlayerMask).gameObject;
-		s.playerShot.GetComponent<BulletMove>().mPlayer = true;
-		s.guns.rocketPrefab = s.playerShot.transform;
+		GameObject playerShot = Shot(s, PlayerMask).gameObject;
+		playerShot.GetComponent<BulletMove>().mPlayer = true;
+		s.guns.rocketPrefab = playerShot.transform;
 		s.enemyShot = Shot(s, IgnoreRaycast).gameObject;
 		s.wallShot = Shot(s, IgnoreRaycast).gameObject;
 		s.wallShot.GetComponent<BulletMove>().DamageWall = true;
