@@ -61,10 +61,10 @@ public class ShipSteering : MonoBehaviour
 					}
 					else
 					{
-						rotX = 15;
+						rotX = 5;
 					}
 				}
-				else if(rotX>5.00001f || rotX<4.99999f)
+				else if(rotX>0.00001f || rotX<-0.00001f)
 				{
 					// The multiplier is 0.9 × centralTimer, so at centralTimer 1 the pitch shrinks
 					// 10% per step.
@@ -72,7 +72,7 @@ public class ShipSteering : MonoBehaviour
 				}
 				else
 				{
-					rotX = 5;
+					rotX = 0;
 				}
 				
 				if(Input.GetAxis("Mouse X") > 0.01f)
@@ -118,7 +118,7 @@ public class ShipSteering : MonoBehaviour
 						rotZ = 30;
 					}
 					
-					if(rotY>-2 )
+					if(rotY>-5 )
 					{
 						rotY -= playerSpeed/4 * centralTimer;
 					}

@@ -149,10 +149,9 @@ public class Shooting : MonoBehaviour
 			
 			if(firing)
 			{
-				// bulletCount grows 50 per second and the burst ends at 3 (0.06 s). The modulo is
-				// only 0 while the count is below 1, so rockets spawn only in the first 0.02 s of
-				// a burst.
-				if((int)bulletCount%8==0)
+				// bulletCount grows 50 per second and the burst ends at 3 (0.06 s). The count is
+				// only 0 on the burst's first frame, so each burst spawns one rocket.
+				if(bulletCount==0)
 				{
 				
 					Quaternion rotation = Quaternion.FromToRotation(rocketPrefab.forward , dir);

@@ -68,6 +68,11 @@ public class JobTests
 		Play(100);
 		Assert.Equal(0, Signed(s.steering.mObject.transform.localEulerAngles.z), 1);
 		Assert.Equal(0, Signed(s.steering.mObject.transform.localEulerAngles.x), 1);
+		// Held down, the pitch stops at its limit of 5, and eases back once the mouse rests.
+		Play(10, 0, -0.5f);
+		Assert.Equal(5, Signed(s.steering.mObject.transform.localEulerAngles.x), 3);
+		Play(100);
+		Assert.Equal(0, Signed(s.steering.mObject.transform.localEulerAngles.x), 1);
 	}
 
 	[Fact]
@@ -122,6 +127,12 @@ public class JobTests
 		Assert.True(shot);
 		Play(1);
 		Assert.False(shot);
+		// Above 50 frames a second, a burst still fires one shot.
+		Time.fixedDeltaTime = 0.01f;
+		Play(2, 0, 0, "Fire1");
+		Find("Bullet").tag = "Untagged";
+		Assert.Null(Find("Bullet"));
+		Time.fixedDeltaTime = 0.02f;
 	}
 
 	[Fact]
