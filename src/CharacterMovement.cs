@@ -288,7 +288,7 @@ public class CharacterMovement : MonoBehaviour
             }
             else if (outro && !intro)
 			{
-				// deathTimer is not reset after the intro, so the outro counts on from there.
+				// deathTimer restarts at 0 when the intro ends, so the outro counts from 0.
 				// Until 200 it speeds up by 5 each 24 ticks, capped at 50. From 200 to 250 it
 				// spawns every 12 ticks; after 270 the win screen shows.
 				deathTimer += centralTimer;
@@ -353,6 +353,7 @@ public class CharacterMovement : MonoBehaviour
                 {
                     intro = false;
                     score.intro = false;
+                    deathTimer = 0;
                 }
             }
         }

@@ -218,14 +218,14 @@ public class JobTests
 		Spawn(s.enemyShot, Vector3.zero);
 		Play(2);
 		Assert.True(s.player.dead);
-		// deathTimer runs on from the intro's 21, so the drift ends 78 ticks on.
-		Play(77);
+		// The drift ends 100 ticks on, with deathTimer at 1 now.
+		Play(98);
 		Assert.Null(Find("DeathExplosion"));
 		Play(1);
 		Assert.NotNull(Find("DeathExplosion"));
-		Play(178);
+		Play(179);
 		Assert.False(s.player.gameOver.activeSelf);
-		Play(2);
+		Play(1);
 		Assert.True(s.player.gameOver.activeSelf);
 		Assert.True(s.score.gameOver);
 	}
@@ -257,6 +257,7 @@ public class JobTests
 		s.player.transform.position = new Vector3(0, 0, 4151);
 		Play(4);
 		Assert.True(s.player.outro);
+		Play(20);
 		Assert.Equal(35, s.player.speed);
 		Play(24);
 		Assert.Equal(40, s.player.speed);

@@ -37,7 +37,7 @@ public class RuleTests
 		Scene s = Still();
 		s.score.ScorePoints = points;
 		s.player.transform.position = new Vector3(0, 0, 4151);
-		Play(260);
+		Play(280);
 		CharacterMovement p = s.player;
 		Assert.Equal(stars, Star(p.starOne, p.starOneBlank) + Star(p.starTwo, p.starTwoBlank) + Star(p.starThree, p.starThreeBlank));
 	}
@@ -57,8 +57,8 @@ public class RuleTests
 		Assert.NotNull(Find("DeathExplosion"));
 		Assert.False(s.player.renderer.enabled);
 		Assert.False(s.player.hideBody.activeSelf);
-		// deathTimer runs on from the intro's 21 to 180.
-		Play(158);
+		// Game over comes 180 ticks after the death.
+		Play(179);
 		Assert.False(s.player.gameOver.activeSelf);
 		Play(1);
 		Assert.True(s.player.gameOver.activeSelf);
