@@ -50,7 +50,7 @@ public class BreakableWall : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		if(other.tag == "Bullet")
+		if(other.tag == "Bullet" && other.gameObject.GetComponent<BulletMove>().mPlayer)
 		{
 			Health -= 1;
 

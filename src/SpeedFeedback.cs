@@ -106,6 +106,7 @@ public class SpeedFeedback : MonoBehaviour
 					FinalCamDist= -2.5f;
 					FinalCamHeight = mCamera.rotationY / 30 + 0.3f;
 					FinalCamHeight *= 2.7f;
+					FinalCamDist -= 1.5f;
 					povValue = 100;
 					easeOutTimer = 20;
 				}
