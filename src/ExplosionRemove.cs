@@ -13,14 +13,14 @@ public class ExplosionRemove : MonoBehaviour {
 	
 	void Start () {
 		
-		GameObject gameplayer = GameObject.FindWithTag("Player");
-		if(gameplayer!=null)
-			mPlayer = gameplayer.GetComponent<CharacterMovement>();
+		GameObject playerGO = GameObject.FindWithTag("Player");
+		if(playerGO!=null)
+			mPlayer = playerGO.GetComponent<CharacterMovement>();
 		
-		GameObject mysScore = GameObject.FindWithTag("SCORE");
-		if(mysScore!=null)
-			score = mysScore.GetComponent<ScoreKeeper>();
-		if(mysScore==null)
+		GameObject scoreGO = GameObject.FindWithTag("SCORE");
+		if(scoreGO!=null)
+			score = scoreGO.GetComponent<ScoreKeeper>();
+		if(scoreGO==null)
 			Debug.Log("Cannot find 'Player' script");
 	}
 	

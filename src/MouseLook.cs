@@ -34,14 +34,14 @@ public class MouseLook : MonoBehaviour {
 		// step.
 		Time.fixedDeltaTime = 0.02f;
 		
-		GameObject temp = GameObject.FindWithTag("SCORE" );
+		GameObject scoreGO = GameObject.FindWithTag("SCORE" );
 		
-		if (temp != null)
+		if (scoreGO != null)
 		{
-			score = temp.GetComponent<ScoreKeeper>() as ScoreKeeper;
+			score = scoreGO.GetComponent<ScoreKeeper>();
 		}
 		
-		if (temp == null)
+		if (scoreGO == null)
 		{
 			Debug.Log ("Cannot find 'Player' script");
 		}

@@ -13,16 +13,16 @@ public class MovingObjects : MonoBehaviour
 
 	void Start () 
 	{
-		GameObject gameplayer = GameObject.FindWithTag("Player");
-		if(gameplayer!=null)
-			gamePlayer = gameplayer.GetComponent<CharacterMovement>();
-		if(gameplayer==null)
+		GameObject playerGO = GameObject.FindWithTag("Player");
+		if(playerGO!=null)
+			gamePlayer = playerGO.GetComponent<CharacterMovement>();
+		if(playerGO==null)
 			Debug.Log("Cannot find 'Player' script");
 		
-		GameObject mysScore = GameObject.FindWithTag("SCORE");
-		if(mysScore!=null)
-			score = mysScore.GetComponent<ScoreKeeper>();
-		if(mysScore==null)
+		GameObject scoreGO = GameObject.FindWithTag("SCORE");
+		if(scoreGO!=null)
+			score = scoreGO.GetComponent<ScoreKeeper>();
+		if(scoreGO==null)
 			Debug.Log("Cannot find 'Player' script");
 
 	}

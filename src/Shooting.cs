@@ -30,10 +30,10 @@ public class Shooting : MonoBehaviour
 	
 	void Start()
 	{
-		GameObject mysScore = GameObject.FindWithTag("SCORE");
-		if(mysScore!=null)
-			score = mysScore.GetComponent<ScoreKeeper>();
-		if(mysScore==null)
+		GameObject scoreGO = GameObject.FindWithTag("SCORE");
+		if(scoreGO!=null)
+			score = scoreGO.GetComponent<ScoreKeeper>();
+		if(scoreGO==null)
 			Debug.Log("Cannot find 'Player' script");
 	}
 		
