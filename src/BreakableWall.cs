@@ -41,10 +41,10 @@ public class BreakableWall : MonoBehaviour {
 
 		}
 
-		float colordat = maxHealth - Health;
-		// After 3 hits, colordat is 3 and the colour is (1.1, 0.8, 0.8). Green and blue reach 0
+		float hitsTaken = maxHealth - Health;
+		// After 3 hits, hitsTaken is 3 and the colour is (1.1, 0.8, 0.8). Green and blue reach 0
 		// after 15 hits.
-		gameObject.renderer.material.color = new Color(1+colordat/30, 1-colordat/15, 1-colordat/15);
+		gameObject.renderer.material.color = new Color(1+hitsTaken/30, 1-hitsTaken/15, 1-hitsTaken/15);
 	
 	}
 

@@ -63,9 +63,9 @@ public class BulletMove : MonoBehaviour
 			// Measured from 10 units behind the player, so a shot is culled only once it falls
 			// that far back.
 			Vector3 toTarget = (transform.position - (player.transform.position - player.transform.forward * 10)).normalized;
-			float angle = Vector3.Dot(toTarget, player.transform.forward);
+			float angCosine = Vector3.Dot(toTarget, player.transform.forward);
 
-			if (angle > 0)
+			if (angCosine > 0)
 			{
 				if (DamageWall)
 				{

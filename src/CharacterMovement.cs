@@ -31,7 +31,7 @@ public class CharacterMovement : MonoBehaviour
     public bool dead;
     public float deathTimer;
 
-    float centralTimer;
+    float tickScale;
 
     public UISlider shieldBar;
 	
@@ -132,7 +132,7 @@ public class CharacterMovement : MonoBehaviour
         if (!score.paused)
         {
             // A per-step scale, not a running total: 1 at a 0.02 s step.
-            centralTimer = (Time.deltaTime * 50);
+            tickScale = (Time.deltaTime * 50);
 
             // Example: steerSpeed 60 and speed 30 give (60-45)*0.02 = 0.3. It goes negative if
             // steerSpeed is below 1.5*speed.
@@ -153,7 +153,7 @@ public class CharacterMovement : MonoBehaviour
 
             // Below 3, the shield regains 1/200 per tick, 0.25 per second, up to about 3.
             if (health < 3 && !dead)
-                health += (centralTimer / 200);
+                health += (tickScale / 200);
 
             // beingHit is a one-shot flag, turned here into a 20-tick timer that DamageFlash
             // reads.
@@ -163,7 +163,7 @@ public class CharacterMovement : MonoBehaviour
                 beingHit = (false);
             }
             if (beinghitTimer > 0)
-            { beinghitTimer -= centralTimer;}
+            { beinghitTimer -= tickScale;}
             else
             {   beinghitTimer = 0; }
 
@@ -184,22 +184,22 @@ public class CharacterMovement : MonoBehaviour
                 if (mCamera.rotationX < 29.999f)
                 {
                     if (speedX > -8)
-                        speedX -= 2f * centralTimer;
+                        speedX -= 2f * tickScale;
                     else if (speedX <= -8)
                         speedX = -8;
                     else
                         speedX = -1;
-                    moveX = (speedX * centralTimer);
+                    moveX = (speedX * tickScale);
                 }
                 else if (mCamera.rotationX > 30.001f)
                 {
                     if (speedX < 8)
-                        speedX += 2f * centralTimer;
+                        speedX += 2f * tickScale;
                     else if (speedX >= 8)
                         speedX = 8;
                     else
                         speedX = 1;
-                    moveX = (speedX * centralTimer);
+                    moveX = (speedX * tickScale);
                 }
                 else
                     moveX = (0);
@@ -209,22 +209,22 @@ public class CharacterMovement : MonoBehaviour
                 if (mCamera.rotationY < 0)
                 {
                     if (speedY > -8)
-                        speedY -= 2f * centralTimer;
+                        speedY -= 2f * tickScale;
                     else if (speedY <= -8)
                         speedY = -8;
                     else
                         speedY = -1;
-                    moveY = (speedY * centralTimer);
+                    moveY = (speedY * tickScale);
                 }
                 else if (mCamera.rotationY > 0)
                 {
                     if (speedY < 8)
-                        speedY += 2f * centralTimer;
+                        speedY += 2f * tickScale;
                     else if (speedY >= 8)
                         speedY = 8;
                     else
                         speedY = 1;
-                    moveY = (speedY * centralTimer);
+                    moveY = (speedY * tickScale);
                 }
                 else
                     moveY = (0);
@@ -232,21 +232,21 @@ public class CharacterMovement : MonoBehaviour
 
                 // The tick scale applies again on each axis and once more on the velocity. At
                 // scale 1 with difSpeed 0.3, forward velocity is 20*0.3 = 6.
-                Vector3 move_X = Vector3.right * moveX * centralTimer;
-                Vector3 move_Y = Vector3.up * moveY * centralTimer;
+                Vector3 move_X = Vector3.right * moveX * tickScale;
+                Vector3 move_Y = Vector3.up * moveY * tickScale;
 
-                Vector3 move_Z = Vector3.forward * 20 * centralTimer;
+                Vector3 move_Z = Vector3.forward * 20 * tickScale;
 
 
                 Vector3 final = move_X + move_Y + move_Z;
 
-                rigidbody.velocity = ((final * difSpeed) * centralTimer);
+                rigidbody.velocity = ((final * difSpeed) * tickScale);
 
                 DashStuff();
             }
             else if (dead && !outro && !intro)
             {
-                deathTimer += centralTimer;
+                deathTimer += tickScale;
 
                 // Without a head-on hit, the ship drifts 100 ticks, then explodes. deathTimer then
                 // restarts, and game over follows 180 ticks later.
@@ -261,8 +261,8 @@ public class CharacterMovement : MonoBehaviour
                     }
                     else
                     {
-                        Vector3 move_Z = Vector3.forward * 15 * centralTimer;
-                        rigidbody.velocity = ((move_Z * difSpeed) * centralTimer);
+                        Vector3 move_Z = Vector3.forward * 15 * tickScale;
+                        rigidbody.velocity = ((move_Z * difSpeed) * tickScale);
 
 
                         // Truncated timer hits a multiple of 24 each 24 ticks at scale 1.
@@ -291,11 +291,11 @@ public class CharacterMovement : MonoBehaviour
 				// deathTimer restarts at 0 when the intro ends, so the outro counts from 0.
 				// Until 200 it speeds up by 5 each 24 ticks, capped at 50. From 200 to 250 it
 				// spawns every 12 ticks; after 270 the win screen shows.
-				deathTimer += centralTimer;
+				deathTimer += tickScale;
                 if (deathTimer < 200)
                 {
-					Vector3 move_Z = Vector3.forward * speed * centralTimer;
-					rigidbody.velocity = ((move_Z * difSpeed) * centralTimer);
+					Vector3 move_Z = Vector3.forward * speed * tickScale;
+					rigidbody.velocity = ((move_Z * difSpeed) * tickScale);
 
 					if ((int)deathTimer % 24 == 0)
 					{
@@ -345,9 +345,9 @@ public class CharacterMovement : MonoBehaviour
             else if (intro)
             {
                 // The intro lasts 20 ticks of slow forward motion.
-                deathTimer += centralTimer;
-                Vector3 move_Z = Vector3.forward * 7.5f * centralTimer;
-                rigidbody.velocity = ((move_Z * difSpeed) * centralTimer);
+                deathTimer += tickScale;
+                Vector3 move_Z = Vector3.forward * 7.5f * tickScale;
+                rigidbody.velocity = ((move_Z * difSpeed) * tickScale);
 
                 if (deathTimer > 20)
                 {
@@ -373,17 +373,17 @@ public class CharacterMovement : MonoBehaviour
 
 
 		if (dashCD > 0)
-		{ dashCD -= centralTimer; }
+		{ dashCD -= tickScale; }
 		else
 		{	dashCD = 0; }
 
         if (rollTimer > 0)
-        { rollTimer -= centralTimer; }
+        { rollTimer -= tickScale; }
         else
         { rollTimer = 0; }
 
         if (dashTime > 0)
-        { dashTime -= centralTimer; }
+        { dashTime -= tickScale; }
         else
         { dashTime = 0; }
 
@@ -428,7 +428,7 @@ public class CharacterMovement : MonoBehaviour
         {
             // Force every rolling step. The cooldown is held at full, so its 30 ticks start when
             // the roll ends.
-            dashVec = new Vector3(dashDir.x, dashDir.y, 0) * speed * centralTimer * 40;
+            dashVec = new Vector3(dashDir.x, dashDir.y, 0) * speed * tickScale * 40;
             rigidbody.AddForce(dashVec);
             dashCD = maxRollTimer;
 

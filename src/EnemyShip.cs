@@ -76,10 +76,10 @@ public class EnemyShip : MonoBehaviour
             // toTarget points from the player to this ship. A positive dot with the player's
             // forward means the ship is still ahead; otherwise it is destroyed below.
             Vector3 toTarget = (transform.position - gamePlayer.transform.position).normalized;
-            float angle = Vector3.Dot(toTarget, gamePlayer.transform.forward);
+            float angCosine = Vector3.Dot(toTarget, gamePlayer.transform.forward);
 
 
-            if (angle > 0)
+            if (angCosine > 0)
             {
                 step = speed * Time.deltaTime;
 
@@ -188,10 +188,10 @@ public class EnemyShip : MonoBehaviour
     { // ----------------------------------------------------------- LINE RENDERER UPDATE
         // Draws an 8-unit bar across the player's right axis, centred on this ship.
         Vector3 Dir = gamePlayer.transform.right.normalized;
-        float Wid = 4.0f;
-        DangerMarker.SetWidth(Wid*2, Wid*2);
-        DangerMarker.SetPosition(0, transform.position + Dir * -Wid);
-        DangerMarker.SetPosition(1, transform.position + Dir * Wid);
+        float halfWidth = 4.0f;
+        DangerMarker.SetWidth(halfWidth*2, halfWidth*2);
+        DangerMarker.SetPosition(0, transform.position + Dir * -halfWidth);
+        DangerMarker.SetPosition(1, transform.position + Dir * halfWidth);
     }
 
     void LookAtPlayer()

@@ -9,7 +9,7 @@ public class Grinding : MonoBehaviour
     public CharacterMovement mPlayer;
     public float GrindTimer;
 
-    float centralTimer;
+    float tickScale;
 
     // Use this for initialization
     void Start()
@@ -19,7 +19,7 @@ public class Grinding : MonoBehaviour
 
     void FixedUpdate()
     {
-        centralTimer = (Time.deltaTime * 50);
+        tickScale = (Time.deltaTime * 50);
         transform.position = mPlayer.rigidbody.position;
     }
 
@@ -44,7 +44,7 @@ public class Grinding : MonoBehaviour
             if ((int)GrindTimer % 12 == 0)
                 mPlayer.wallCrash = (true);
 
-            GrindTimer += centralTimer;
+            GrindTimer += tickScale;
         }
 
     }

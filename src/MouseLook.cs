@@ -13,7 +13,7 @@ public class MouseLook : MonoBehaviour {
 	public float rotationX = 30F;
 	public float rotationY;
 	public float rotationZ;
-	float centralTimer;
+	float tickScale;
 	public CharacterMovement mPlayer;
 
 
@@ -72,9 +72,9 @@ public class MouseLook : MonoBehaviour {
 
 			// With the fixed step of 0.02 set in Start, this scale is 0.02*50 = 1, so mouse deltas
 			// apply unscaled at that rate.
-			centralTimer = Time.deltaTime * 50;
+			tickScale = Time.deltaTime * 50;
 
-			float centralRemainder = camSpeed * Time.deltaTime ;
+			float centreStep = camSpeed * Time.deltaTime ;
 
 
 			//Move the Camera with the mouse if the ship is alive
@@ -101,7 +101,7 @@ public class MouseLook : MonoBehaviour {
 					// Yaw is rebuilt from the current local Y angle, not from rotationX, so an
 					// edit made to the transform elsewhere carries into the next step before the
 					// clamp to minimumX..maximumX.
-					rotationX = transform.localEulerAngles.y + Input.GetAxis ("Mouse X") * totalSensitivityX * centralTimer;
+					rotationX = transform.localEulerAngles.y + Input.GetAxis ("Mouse X") * totalSensitivityX * tickScale;
 					rotationX = Mathf.Clamp (rotationX, minimumX, maximumX);
 				}
 	
@@ -119,7 +119,7 @@ public class MouseLook : MonoBehaviour {
 						totalSensitivityX = sensitivityX * affectedSensitivity * 2;
 					}
 
-					rotationX = transform.localEulerAngles.y + Input.GetAxis ("Mouse X") * totalSensitivityX * centralTimer;
+					rotationX = transform.localEulerAngles.y + Input.GetAxis ("Mouse X") * totalSensitivityX * tickScale;
 					rotationX = Mathf.Clamp (rotationX, minimumX, maximumX);
 				}
 	
@@ -128,12 +128,12 @@ public class MouseLook : MonoBehaviour {
 				{
 		
 					// Easing stops 0.2 short of 30 and then snaps to it, so a step of
-					// centralRemainder/3 cannot keep overshooting past the centre.
+					// centreStep/3 cannot keep overshooting past the centre.
 					if (rotationX > 30.2f) {
-						rotationX -= centralRemainder / 3;
+						rotationX -= centreStep / 3;
 					} 
 					else if (rotationX < 29.8f) {
-						rotationX += centralRemainder / 3;
+						rotationX += centreStep / 3;
 					} 
 					else 
 					{
@@ -163,7 +163,7 @@ public class MouseLook : MonoBehaviour {
 							totalSensitivityY = sensitivityY * affectedSensitivity * 2;
 						}
 						
-						rotationY += Input.GetAxis ("Mouse Yi") * totalSensitivityY * centralTimer;
+						rotationY += Input.GetAxis ("Mouse Yi") * totalSensitivityY * tickScale;
 						rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 					}
 					
@@ -181,7 +181,7 @@ public class MouseLook : MonoBehaviour {
 							totalSensitivityY = sensitivityY * affectedSensitivity * 2;
 						}
 						
-						rotationY += Input.GetAxis ("Mouse Yi") * totalSensitivityY * centralTimer;
+						rotationY += Input.GetAxis ("Mouse Yi") * totalSensitivityY * tickScale;
 						rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 					}
 					
@@ -189,10 +189,10 @@ public class MouseLook : MonoBehaviour {
 					else
 					{
 						if (rotationY > 0.2f) {
-							rotationY -= centralRemainder / 3;
+							rotationY -= centreStep / 3;
 						} 
 						else if (rotationY < -0.2f) {
-							rotationY += centralRemainder / 3;
+							rotationY += centreStep / 3;
 						} 
 						else 
 						{
@@ -216,7 +216,7 @@ public class MouseLook : MonoBehaviour {
 							totalSensitivityY = sensitivityY * affectedSensitivity * 2;
 						}
 						
-						rotationY += Input.GetAxis ("Mouse Y") * totalSensitivityY * centralTimer;
+						rotationY += Input.GetAxis ("Mouse Y") * totalSensitivityY * tickScale;
 						rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 					}
 					
@@ -234,7 +234,7 @@ public class MouseLook : MonoBehaviour {
 							totalSensitivityY = sensitivityY * affectedSensitivity * 2;
 						}
 						
-						rotationY += Input.GetAxis ("Mouse Y") * totalSensitivityY * centralTimer;
+						rotationY += Input.GetAxis ("Mouse Y") * totalSensitivityY * tickScale;
 						rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 					}
 					
@@ -242,10 +242,10 @@ public class MouseLook : MonoBehaviour {
 					else
 					{
 						if (rotationY > 0.2f) {
-							rotationY -= centralRemainder / 3;
+							rotationY -= centreStep / 3;
 						} 
 						else if (rotationY < -0.2f) {
-							rotationY += centralRemainder / 3;
+							rotationY += centreStep / 3;
 						} 
 						else 
 						{
@@ -265,10 +265,10 @@ public class MouseLook : MonoBehaviour {
 				if (rotationX > 30.1f) {
 					// After death or during the outro, the view eases back more slowly, at a
 					// quarter rate with a tighter 0.1 snap band, and mouse input is ignored.
-					rotationX -= centralRemainder / 4;
+					rotationX -= centreStep / 4;
 				} 
 				else if (rotationX < 29.9f) {
-					rotationX += centralRemainder / 4;
+					rotationX += centreStep / 4;
 				} 
 				else 
 				{
@@ -276,10 +276,10 @@ public class MouseLook : MonoBehaviour {
 				}
 				
 				if (rotationY > 0.1f) {
-					rotationY -= centralRemainder / 4;
+					rotationY -= centreStep / 4;
 				} 
 				else if (rotationY < -0.1f) {
-					rotationY += centralRemainder / 4;
+					rotationY += centreStep / 4;
 				} 
 				else 
 				{

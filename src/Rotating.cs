@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Rotating : MonoBehaviour {
 
-	float centralTimer = 0;
+	float tickScale = 0;
 	public float torqueValue;
 	public ScoreKeeper score;
 
@@ -23,11 +23,11 @@ public class Rotating : MonoBehaviour {
 		if(!score.paused)
 		{
 
-			centralTimer=Time.deltaTime * 50;
+			tickScale=Time.deltaTime * 50;
 
 			// The speed scales with frame time: at deltaTime 0.02 the spin is -torqueValue radians
 			// per second.
-			rigidbody.angularVelocity = new Vector3(0, 0, -centralTimer*torqueValue);
+			rigidbody.angularVelocity = new Vector3(0, 0, -tickScale*torqueValue);
 
 		}
 		else

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ShipSteering : MonoBehaviour
 {
 
-	float centralTimer;
+	float tickScale;
 	public float steerSpeed;
 	public GameObject mCamera;
 	public CharacterMovement mCharacter;
@@ -25,7 +25,7 @@ public class ShipSteering : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Time.deltaTime returns the fixed step inside FixedUpdate, so centralTimer is 1 at a 0.02 s
+	/// Time.deltaTime returns the fixed step inside FixedUpdate, so tickScale is 1 at a 0.02 s
 	/// step.
 	/// </summary>
 	void FixedUpdate()
@@ -36,7 +36,7 @@ public class ShipSteering : MonoBehaviour
 			// Both factors scale with the step. With steerSpeed 100 and a 0.02 s step, playerSpeed
 			// is 2 and rotX moves 1 degree per step.
 			float playerSpeed = steerSpeed * Time.deltaTime;
-			centralTimer = Time.deltaTime * 50;
+			tickScale = Time.deltaTime * 50;
 
 			// Steering only works while alive, outside the outro and with dashTime at 0. Otherwise
 			// all three angles ease back toward 0.
@@ -46,7 +46,7 @@ public class ShipSteering : MonoBehaviour
 				{
 					if(rotX>-5)
 					{
-						rotX-= playerSpeed/2 * centralTimer;
+						rotX-= playerSpeed/2 * tickScale;
 					}
 					else
 					{
@@ -57,7 +57,7 @@ public class ShipSteering : MonoBehaviour
 				{
 					if(rotX<5)
 					{
-						rotX += playerSpeed/2 * centralTimer;
+						rotX += playerSpeed/2 * tickScale;
 					}
 					else
 					{
@@ -66,9 +66,9 @@ public class ShipSteering : MonoBehaviour
 				}
 				else if(rotX>0.00001f || rotX<-0.00001f)
 				{
-					// The multiplier is 0.9 × centralTimer, so at centralTimer 1 the pitch shrinks
+					// The multiplier is 0.9 × tickScale, so at tickScale 1 the pitch shrinks
 					// 10% per step.
-					rotX *=0.9f * centralTimer;		
+					rotX *=0.9f * tickScale;		
 				}
 				else
 				{
@@ -79,7 +79,7 @@ public class ShipSteering : MonoBehaviour
 				{
 					if(rotY<5 )
 					{
-						rotY += playerSpeed/4 * centralTimer;
+						rotY += playerSpeed/4 * tickScale;
 					}
 					else
 					{
@@ -90,12 +90,12 @@ public class ShipSteering : MonoBehaviour
 					// toward -30 at quarter speed.
 					if(rotZ>0)
 					{
-						rotZ -= playerSpeed/2 * centralTimer;
+						rotZ -= playerSpeed/2 * tickScale;
 					}
 					
 					if(rotZ>-30 )
 					{
-						rotZ-= playerSpeed/4 * centralTimer;
+						rotZ-= playerSpeed/4 * tickScale;
 					}
 					else
 					{
@@ -106,12 +106,12 @@ public class ShipSteering : MonoBehaviour
 				{	
 					if(rotZ<0 )
 					{
-						rotZ += playerSpeed/2 * centralTimer;
+						rotZ += playerSpeed/2 * tickScale;
 					}
 					
 					if(rotZ<30)
 					{
-						rotZ += playerSpeed/4 * centralTimer;
+						rotZ += playerSpeed/4 * tickScale;
 					}
 					else
 					{
@@ -120,7 +120,7 @@ public class ShipSteering : MonoBehaviour
 					
 					if(rotY>-5 )
 					{
-						rotY -= playerSpeed/4 * centralTimer;
+						rotY -= playerSpeed/4 * tickScale;
 					}
 					else
 					{
@@ -131,7 +131,7 @@ public class ShipSteering : MonoBehaviour
 				{		
 					if(rotY>0.00001f || rotY<-0.00001f )
 					{
-						rotY *= 0.96f * centralTimer;		
+						rotY *= 0.96f * tickScale;		
 					}
 					else
 					{
@@ -145,7 +145,7 @@ public class ShipSteering : MonoBehaviour
 					
 					if(rotZ>0.00001f || rotZ<-0.00001f )
 					{
-						rotZ*= 0.95f * centralTimer;		
+						rotZ*= 0.95f * tickScale;		
 					}
 					else
 					{
@@ -160,7 +160,7 @@ public class ShipSteering : MonoBehaviour
 			{
 				if(rotX>0.00001f || rotX<-0.00001f )
 				{
-					rotX *=0.9f * centralTimer;		
+					rotX *=0.9f * tickScale;		
 				}
 				else
 				{
@@ -169,7 +169,7 @@ public class ShipSteering : MonoBehaviour
 				
 				if(rotY>0.00001f || rotY<-0.00001f )
 				{
-					rotY *= 0.96f * centralTimer;		
+					rotY *= 0.96f * tickScale;		
 				}
 				else
 				{
@@ -183,7 +183,7 @@ public class ShipSteering : MonoBehaviour
 				
 				if(rotZ>0.00001f || rotZ<-0.00001f )
 				{
-					rotZ*= 0.95f * centralTimer;		
+					rotZ*= 0.95f * tickScale;		
 				}
 				else
 				{

@@ -16,7 +16,7 @@ public class SpeedFeedback : MonoBehaviour
 	float FinalCamDist= -2.5f;
 	float FinalCamHeight=-2.5f;
 	float FinalDamageDist=-0.9f;
-	float centralTimer;
+	float tickScale;
 	public float easeOutTimer;
 	public bool isTop;
 	public GameObject damageFeedBack;
@@ -28,7 +28,7 @@ public class SpeedFeedback : MonoBehaviour
 
 	void Update()
 	{	
-		centralTimer = Time.deltaTime * 50;
+		tickScale = Time.deltaTime * 50;
 
 		if(isClipping)
 		{
@@ -40,7 +40,7 @@ public class SpeedFeedback : MonoBehaviour
 			// 45 (0.9 s) after shooting, 10 (0.2 s) after a roll.
 			if(easeOutTimer>0)
 			{
-				easeOutTimer-=centralTimer;	
+				easeOutTimer-=tickScale;	
 			}
 			else if(easeOutTimer<0)
 			{
