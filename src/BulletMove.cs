@@ -49,7 +49,7 @@ public class BulletMove : MonoBehaviour
     {
         if (!score.paused)
         {
-            timer += (Time.deltaTime * 50);
+            timer += Time.deltaTime * 50;
             if (mPlayer)
             {
                 // Player shots live 175 ticks, 3.5 s at 50 Hz.
@@ -79,12 +79,11 @@ public class BulletMove : MonoBehaviour
 				}
 				else if (tracking)
 				{
-					float step = (Time.deltaTime);
+					float step = Time.deltaTime;
 
 					Vector3 targetDir = player.transform.position - transform.position;
 					// Rockets turn at most 2 radians per second toward the player.
 					Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step*2, 0.0F);
-					newDir = new Vector3 (newDir.x, newDir.y, newDir.z);
 					transform.rotation = Quaternion.LookRotation(newDir);
 
 

@@ -108,7 +108,7 @@ public class CharacterMovement : MonoBehaviour
         // Past z 4150 the level-end outro takes over.
         if (transform.position.z > 4150)
         {
-            outro = (true);
+            outro = true;
         }
         // Jumps to the checkpoint's z once. VeryFirst blocks a repeat.
         if (score.checkPointNumber == 1 && !VeryFirst)
@@ -132,11 +132,11 @@ public class CharacterMovement : MonoBehaviour
         if (!score.paused)
         {
             // A per-step scale, not a running total: 1 at a 0.02 s step.
-            tickScale = (Time.deltaTime * 50);
+            tickScale = Time.deltaTime * 50;
 
             // Example: steerSpeed 60 and speed 30 give (60-45)*0.02 = 0.3. It goes negative if
             // steerSpeed is below 1.5*speed.
-            float difSpeed = ((steerSpeed - speed - speed * 0.5f) * Time.deltaTime);
+            float difSpeed = (steerSpeed - speed - speed * 0.5f) * Time.deltaTime;
             shieldBar.sliderValue = health / maxHealth;
 
 
@@ -153,14 +153,14 @@ public class CharacterMovement : MonoBehaviour
 
             // Below 3, the shield regains 1/200 per tick, 0.25 per second, up to about 3.
             if (health < 3 && !dead)
-                health += (tickScale / 200);
+                health += tickScale / 200;
 
             // beingHit is a one-shot flag, turned here into a 20-tick timer that DamageFlash
             // reads.
             if (beingHit)
             {
                 beinghitTimer = 20;
-                beingHit = (false);
+                beingHit = false;
             }
             if (beinghitTimer > 0)
             { beinghitTimer -= tickScale;}
@@ -172,9 +172,9 @@ public class CharacterMovement : MonoBehaviour
             {
 				if (wallCrash)
 				{
-					wallCrash = (false);
+					wallCrash = false;
 
-					beingHit = (true);
+					beingHit = true;
                     health -= 3;
                     Instantiate(explosion, transform.position, transform.rotation);
 				}
@@ -189,7 +189,7 @@ public class CharacterMovement : MonoBehaviour
                         speedX = -8;
                     else
                         speedX = -1;
-                    moveX = (speedX * tickScale);
+                    moveX = speedX * tickScale;
                 }
                 else if (mCamera.rotationX > 30.001f)
                 {
@@ -199,10 +199,10 @@ public class CharacterMovement : MonoBehaviour
                         speedX = 8;
                     else
                         speedX = 1;
-                    moveX = (speedX * tickScale);
+                    moveX = speedX * tickScale;
                 }
                 else
-                    moveX = (0);
+                    moveX = 0;
 
 
 
@@ -214,7 +214,7 @@ public class CharacterMovement : MonoBehaviour
                         speedY = -8;
                     else
                         speedY = -1;
-                    moveY = (speedY * tickScale);
+                    moveY = speedY * tickScale;
                 }
                 else if (mCamera.rotationY > 0)
                 {
@@ -224,10 +224,10 @@ public class CharacterMovement : MonoBehaviour
                         speedY = 8;
                     else
                         speedY = 1;
-                    moveY = (speedY * tickScale);
+                    moveY = speedY * tickScale;
                 }
                 else
-                    moveY = (0);
+                    moveY = 0;
 
 
                 // The tick scale applies again on each axis and once more on the velocity. At
@@ -240,7 +240,7 @@ public class CharacterMovement : MonoBehaviour
 
                 Vector3 final = move_X + move_Y + move_Z;
 
-                rigidbody.velocity = ((final * difSpeed) * tickScale);
+                rigidbody.velocity = final * difSpeed * tickScale;
 
                 DashStuff();
             }
@@ -262,7 +262,7 @@ public class CharacterMovement : MonoBehaviour
                     else
                     {
                         Vector3 move_Z = Vector3.forward * 15 * tickScale;
-                        rigidbody.velocity = ((move_Z * difSpeed) * tickScale);
+                        rigidbody.velocity = move_Z * difSpeed * tickScale;
 
 
                         // Truncated timer hits a multiple of 24 each 24 ticks at scale 1.
@@ -295,7 +295,7 @@ public class CharacterMovement : MonoBehaviour
                 if (deathTimer < 200)
                 {
 					Vector3 move_Z = Vector3.forward * speed * tickScale;
-					rigidbody.velocity = ((move_Z * difSpeed) * tickScale);
+					rigidbody.velocity = move_Z * difSpeed * tickScale;
 
 					if ((int)deathTimer % 24 == 0)
 					{
@@ -311,7 +311,7 @@ public class CharacterMovement : MonoBehaviour
                     if ((int)deathTimer % 12 == 0)
                         Instantiate(collect, transform.position, transform.rotation);
 				}
-				else if (deathTimer > (200+70))
+				else if (deathTimer > 270)
 				{
 					win.SetActive(true);
 					winText.GetComponent<UILabel>().text = "Score\n" + score.ScorePoints;
@@ -347,7 +347,7 @@ public class CharacterMovement : MonoBehaviour
                 // The intro lasts 20 ticks of slow forward motion.
                 deathTimer += tickScale;
                 Vector3 move_Z = Vector3.forward * 7.5f * tickScale;
-                rigidbody.velocity = ((move_Z * difSpeed) * tickScale);
+                rigidbody.velocity = move_Z * difSpeed * tickScale;
 
                 if (deathTimer > 20)
                 {

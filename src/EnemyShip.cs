@@ -85,7 +85,7 @@ public class EnemyShip : MonoBehaviour
 
                 // Timers count 50 Hz ticks: at a 0.02 s fixed step, deltaTime*50 is 1 per step.
                 if (modeTimer > 0)
-                {modeTimer -= (Time.deltaTime*50);}
+                {modeTimer -= Time.deltaTime*50;}
                 else
                 {	modeTimer = 0;}
 
@@ -119,7 +119,7 @@ public class EnemyShip : MonoBehaviour
                 {
                     // The cooldown only runs while the player is visible, so it pauses out of
                     // sight.
-                    timeGun -= (Time.deltaTime * 50);
+                    timeGun -= Time.deltaTime * 50;
 
                     if (DamageWall)
                     {
@@ -133,7 +133,7 @@ public class EnemyShip : MonoBehaviour
                             // Integer Random.Range excludes the max, so the reload is 23 to 29
                             // ticks.
                             timeGun = 20 + Random.Range(3, 10);
-                            gunBam.enableEmission = true; ;
+                            gunBam.enableEmission = true;
                             gunBam.Play();
                         }
                     }
@@ -200,7 +200,6 @@ public class EnemyShip : MonoBehaviour
 
         // Turns at most speed*deltaTime*3 radians per step toward the player.
         Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step * 3, 0.0F);
-        newDir = new Vector3(newDir.x, newDir.y, newDir.z);
         transform.rotation = Quaternion.LookRotation(newDir);
     }
 

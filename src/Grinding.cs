@@ -19,7 +19,7 @@ public class Grinding : MonoBehaviour
 
     void FixedUpdate()
     {
-        tickScale = (Time.deltaTime * 50);
+        tickScale = Time.deltaTime * 50;
         transform.position = mPlayer.rigidbody.position;
     }
 
@@ -28,7 +28,7 @@ public class Grinding : MonoBehaviour
 
         if (other.tag == "Level")
         {
-            mPlayer.crash = (true);
+            mPlayer.crash = true;
         }
     }
 
@@ -42,7 +42,7 @@ public class Grinding : MonoBehaviour
             // Crashes on first contact, then every 12 ticks, each costing 3 shield. Leaving any
             // Level collider resets the count.
             if ((int)GrindTimer % 12 == 0)
-                mPlayer.wallCrash = (true);
+                mPlayer.wallCrash = true;
 
             GrindTimer += tickScale;
         }

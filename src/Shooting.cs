@@ -156,7 +156,7 @@ public class Shooting : MonoBehaviour
 				
 					Quaternion rotation = Quaternion.FromToRotation(rocketPrefab.forward , dir);
 				
-					Transform rocketClone = Instantiate(rocketPrefab,spawnPoint.position, rotation)as Transform;
+					Instantiate(rocketPrefab,spawnPoint.position, rotation);
 					
 				}
 				bulletCount += Time.deltaTime * 50;
