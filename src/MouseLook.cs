@@ -19,7 +19,6 @@ public class MouseLook : MonoBehaviour {
 
 	public GameObject shipBody;
 	public Shooting targetSystem;
-	float m_currentSpeed;
 	public ScoreKeeper score;
 	float affectedSensitivity;
 	bool invert;
@@ -65,10 +64,9 @@ public class MouseLook : MonoBehaviour {
 		// Nothing moves while paused, so the view freezes where it is.
 		if (!score.paused)
 		{
-			m_currentSpeed = mPlayer.speed;
 			// Faster flight means a slower recentre: at speed 50, camSpeed = 53 - 10*3 = 23; above
 			// about 88 it turns negative and the easing runs away from centre.
-			camSpeed = 53 - (m_currentSpeed / 5)*3;
+			camSpeed = 53 - (mPlayer.speed / 5)*3;
 
 			// With the fixed step of 0.02 set in Start, this scale is 0.02*50 = 1, so mouse deltas
 			// apply unscaled at that rate.
